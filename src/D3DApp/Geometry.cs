@@ -10,7 +10,7 @@ namespace Dalvolia.D3DApp
     /// <summary>
     /// Convert geometry to vertex buffer geometry
     /// </summary>
-    class Geometry
+    public class Geometry
     {
         public struct VertexBufferInfo
         {
@@ -115,7 +115,6 @@ namespace Dalvolia.D3DApp
         /// </summary>
         public static void CreateSphere(int u, int v, float radius, ref VertexBufferInfo vInfo,Device device)
         {
-            // Unlike CreateGeometry, primType_ is not set here and is left to the caller.
             vInfo.primCount_ = u*v*2;
 
             CustomVertex.PositionNormalColored[] verts = new CustomVertex.PositionNormalColored[vInfo.primCount_*3];
@@ -211,6 +210,7 @@ namespace Dalvolia.D3DApp
             vInfo.vbuffer_.Unlock();
 
             vInfo.format_ = CustomVertex.PositionNormalColored.Format;
+            vInfo.primType_ = PrimitiveType.TriangleList;
         }
     }
 
