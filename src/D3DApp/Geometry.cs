@@ -47,15 +47,15 @@ namespace Dalvolia.D3DApp
                 foreach (Triangle tri in triangles)
                 {
                     double x, y, z;
-                    ((tri.p1 - middle) * (double)scale).Get(out x, out y, out z);
+                    ((tri.p1 - middle) * scale).Get(out x, out y, out z);
                     // Points are centred on middle and then scaled, so the model sits around the
                     // origin; normals are copied unscaled.
                     verts[at++] = new CustomVertex.PositionNormalColored(Convert.ToSingle(x), Convert.ToSingle(y), Convert.ToSingle(z), Convert.ToSingle(tri.n1.x), Convert.ToSingle(tri.n1.y), Convert.ToSingle(tri.n1.z), tri.color_.ToArgb());
 
-                    ((tri.p2 - middle) * (double)scale).Get(out x, out y, out z);
+                    ((tri.p2 - middle) * scale).Get(out x, out y, out z);
                     verts[at++] = new CustomVertex.PositionNormalColored(Convert.ToSingle(x), Convert.ToSingle(y), Convert.ToSingle(z), Convert.ToSingle(tri.n2.x), Convert.ToSingle(tri.n2.y), Convert.ToSingle(tri.n2.z), tri.color_.ToArgb());
 
-                    ((tri.p3 - middle) * (double)scale).Get(out x, out y, out z);
+                    ((tri.p3 - middle) * scale).Get(out x, out y, out z);
                     verts[at++] = new CustomVertex.PositionNormalColored(Convert.ToSingle(x), Convert.ToSingle(y), Convert.ToSingle(z), Convert.ToSingle(tri.n3.x), Convert.ToSingle(tri.n3.y), Convert.ToSingle(tri.n3.z), tri.color_.ToArgb());
                 }
 
@@ -88,10 +88,10 @@ namespace Dalvolia.D3DApp
                 foreach (Line ln in lines)
                 {
                     double x, y, z;
-                    ((ln.p1 - middle) * (double)scale).Get(out x, out y, out z);
+                    ((ln.p1 - middle) * scale).Get(out x, out y, out z);
                     verts[at++] = new CustomVertex.PositionColored(Convert.ToSingle(x), Convert.ToSingle(y), Convert.ToSingle(z), ln.color.ToArgb());
 
-                    ((ln.p2 - middle) * (double)scale).Get(out x, out y, out z);
+                    ((ln.p2 - middle) * scale).Get(out x, out y, out z);
                     verts[at++] = new CustomVertex.PositionColored(Convert.ToSingle(x), Convert.ToSingle(y), Convert.ToSingle(z), ln.color.ToArgb());
                 }
 
@@ -137,9 +137,9 @@ namespace Dalvolia.D3DApp
                     ny = (float)(Math.Sin(tu) * Math.Sin(tv));
                     nz = (float)(Math.Cos(tv));
 
-                    x = (float)(radius * nx);
-                    y = (float)(radius * ny);
-                    z = (float)(radius * nz);
+                    x = radius * nx;
+                    y = radius * ny;
+                    z = radius * nz;
 
                     // Corner (i, j) is vertex 0 of the first triangle.
                     verts[index] = new CustomVertex.PositionNormalColored(x, y, z, nx, ny, nz, ToColor(nx, ny, nz));
@@ -156,9 +156,9 @@ namespace Dalvolia.D3DApp
                     ny = (float)(Math.Sin(tu) * Math.Sin(tv));
                     nz = (float)(Math.Cos(tv));
 
-                    x = (float)(radius * nx);
-                    y = (float)(radius * ny);
-                    z = (float)(radius * nz);
+                    x = radius * nx;
+                    y = radius * ny;
+                    z = radius * nz;
                     // Corner (i+1, j) is shared, so it is written as vertex 2 of the first
                     // triangle and vertex 0 of the second.
                     verts[index + 2] = new CustomVertex.PositionNormalColored(x, y, z, nx, ny, nz,ToColor(nx,ny,nz));
@@ -173,9 +173,9 @@ namespace Dalvolia.D3DApp
                     ny = (float)(Math.Sin(tu) * Math.Sin(tv));
                     nz = (float)(Math.Cos(tv));
 
-                    x = (float)(radius * nx);
-                    y = (float)(radius * ny);
-                    z = (float)(radius * nz);
+                    x = radius * nx;
+                    y = radius * ny;
+                    z = radius * nz;
                     // Corner (i+1, j+1) is used only by the second triangle.
                     verts[index + 5] = new CustomVertex.PositionNormalColored(x, y, z, nx, ny, nz, ToColor(nx,ny,nz));
 
@@ -187,9 +187,9 @@ namespace Dalvolia.D3DApp
                     ny = (float)(Math.Sin(tu) * Math.Sin(tv));
                     nz = (float)(Math.Cos(tv));
 
-                    x = (float)(radius * nx);
-                    y = (float)(radius * ny);
-                    z = (float)(radius * nz);
+                    x = radius * nx;
+                    y = radius * ny;
+                    z = radius * nz;
 
                     // Corner (i, j+1) is shared, as vertex 1 of both triangles, which keeps the
                     // same winding for the pair.
