@@ -1,7 +1,5 @@
 using Microsoft.DirectX;
 
-using Graph = Dalvolia.D3DApp;
-
 namespace Dalvolia.D3DApp
 {
     /// <summary>
